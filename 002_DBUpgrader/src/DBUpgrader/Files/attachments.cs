@@ -1,0 +1,6 @@
+namespace JalroLin.Data.DAO
+{
+    #region Enums
+
+    #endregion Enums
+}

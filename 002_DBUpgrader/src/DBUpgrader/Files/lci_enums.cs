@@ -1,0 +1,9 @@
+namespace JalroLin.Data.DAO
+{
+    public enum RCStatusType
+    {
+        Completed = 0,
+        InProgress = 1,
+        Cancelled = 2,
+    }
+}
