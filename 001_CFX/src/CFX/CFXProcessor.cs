@@ -20,18 +20,19 @@ namespace CCFX
             {}
             return blnRet;
         }
-        public static bool PostDeserialize<T>(T[] arrItems, XmlNodeList xmlNodes, ICFXSerializer cxfSerialzer) where T : struct
+        public static bool PostDeserialize<T>(ref T[] arrItems, XmlNodeList xmlNodes, ICFXSerializer cxfSerialzer) where T : struct
         {
             bool blnRet = false;
             try
             {
-                Array.Clear(arrItems, 0, arrItems.Length);
+                arrItems = new T[xmlNodes.Count];
+                int index = 0;
                 foreach (XmlNode item in xmlNodes)
                 {
                     T member = new T();
                     cxfSerialzer.SetInternalMember<T>(member);
                     cxfSerialzer.Deserialize(item);
-                    arrItems[arrItems.Length] = member;
+                    arrItems[index++] = cxfSerialzer.GetInternalMember<T>();
                 }
             }
             catch 
@@ -63,6 +64,11 @@ namespace CCFX
             }
         }
 
+        public T GetInternalMember<T>() where T:struct
+        {
+            return (T)(object)_cfx;
+        }
+
         public bool Serialize(XmlDocument xmlDoc, XmlElement xmlParent)
         {
             bool blnRet = false;
@@ -75,6 +81,7 @@ namespace CCFX
                 xmlDoc.AppendChild(xmlEle);
 
                 Utility.PostSerialize<FinanicialInstution>(_cfx.FinancialInstitutions, xmlDoc, xmlEle, new FIImpl());
+                blnRet = true;
             }
             catch 
             {
@@ -98,8 +105,10 @@ namespace CCFX
                     _cfx.MajorVersion = xmlEle.GetAttribute(MAJOR_VERSION);
                 }
 
+                if (xmlEle == null) return blnRet;
                 xmlNodes = xmlEle.SelectNodes("FI");
-                Utility.PostDeserialize<FinanicialInstution>(_cfx.FinancialInstitutions, xmlNodes, new FIImpl());
+                Utility.PostDeserialize<FinanicialInstution>(ref _cfx.FinancialInstitutions, xmlNodes, new FIImpl());
+                blnRet = true;
             }
             catch (XmlException xmlE)
             {
@@ -136,6 +145,11 @@ namespace CCFX
             }
         }
 
+        public T GetInternalMember<T>() where T:struct
+        {
+            return (T)(object)_fi;
+        }
+
         public bool Serialize(XmlDocument xmlDoc, XmlElement xmlParent)
         {
             bool blnRtn = false;
@@ -163,6 +177,7 @@ namespace CCFX
 
 
                 Utility.PostSerialize<Account>(_fi.Accounts, xmlDoc, xmlEle, new AccountImpl());
+                blnRtn = true;
             }
             catch 
             {
@@ -183,7 +198,8 @@ namespace CCFX
                 _fi.URL = Node[NODE_FI_URL].InnerText;
                 
                 xmlNodes = Node.SelectNodes("ACCOUNT");
-                Utility.PostDeserialize<Account>(_fi.Accounts, xmlNodes, new AccountImpl());
+                Utility.PostDeserialize<Account>(ref _fi.Accounts, xmlNodes, new AccountImpl());
+                blnRtn = true;
             }
             catch 
             {
@@ -222,6 +238,11 @@ namespace CCFX
             }
         }
 
+        public T GetInternalMember<T>() where T:struct
+        {
+            return (T)(object)_account;
+        }
+
         public bool Serialize(XmlDocument xmlDoc, XmlElement xmlParent)
         {
             bool blnRtn = false;
@@ -250,7 +271,8 @@ namespace CCFX
                 xmlEle.InnerText = _account.TrxEndDate;
                 xmlParent.AppendChild(xmlEle);
 
-                Utility.PostSerialize<Transaction>(_account.Transactions, xmlDoc, xmlEle, new TrxImpl());
+                Utility.PostSerialize<Transaction>(_account.Transactions, xmlDoc, xmlParent, new TrxImpl());
+                blnRtn = true;
             }
             catch (XmlException xmlE)
             {
@@ -277,7 +299,8 @@ namespace CCFX
                 _account.TrxEndDate = xmlChildNode[NODE_TRX_END_DATE].InnerText;
 
                 xmlNodes = xmlChildNode.SelectNodes("TRX");
-                Utility.PostDeserialize<Transaction>(_account.Transactions, xmlNodes, new TrxImpl());
+                Utility.PostDeserialize<Transaction>(ref _account.Transactions, xmlNodes, new TrxImpl());
+                blnRtn = true;
             }
             catch (XmlException xmlE)
             {
@@ -318,6 +341,11 @@ namespace CCFX
             {
                 _trx = (Transaction)(object)trx;
             }
+        }
+
+        public T GetInternalMember<T>() where T:struct
+        {
+            return (T)(object)_trx;
         }
 
         public bool Serialize(XmlDocument xmlDoc, XmlElement xmlParent)
@@ -362,6 +390,7 @@ namespace CCFX
                 xmlEle.AppendChild(xmlParent);
 
                 Utility.PostSerialize<Target>(_trx.Targets, xmlDoc, xmlEle, new TgtImpl());
+                blnRtn = true;
             }
             catch (XmlException xmlE)
             {
@@ -383,7 +412,7 @@ namespace CCFX
                 _trx.Source = XmlParentnode[NODE_TRX_SOURCE].InnerText;
                  
                 xmlNodes = XmlParentnode.SelectNodes("TARGETLIST");
-                Utility.PostDeserialize<Target>(_trx.Targets, xmlNodes, new TgtImpl());
+                Utility.PostDeserialize<Target>(ref _trx.Targets, xmlNodes, new TgtImpl());
                 blnRtn = true;
 
             }
@@ -423,6 +452,11 @@ namespace CCFX
             }
         }
 
+        public T GetInternalMember<T>() where T:struct
+        {
+            return (T)(object)_si;
+        }
+
         public bool Serialize(XmlDocument xmlDoc, XmlElement xmlParent)
         {
             bool blnRtn = false;
@@ -433,6 +467,7 @@ namespace CCFX
                 xmlEle.SetAttribute(TARGET_TYPE, _si.Type.ToString());
                 xmlEle.SetAttribute(TARGET_NAME, _si.Name);
                 xmlParent.AppendChild(xmlEle);
+                blnRtn = true;
             }
             catch (XmlException xmlE)
             {
@@ -448,6 +483,7 @@ namespace CCFX
             {
                 _si.Type = long.Parse(xmlNode.Attributes[TARGET_TYPE].Value);
                 _si.Name = xmlNode.Attributes[TARGET_NAME].Value;
+                blnRtn = true;
             }
             catch (XmlException xmlE)
             {

@@ -7,5 +7,6 @@ namespace CCFX
         bool Serialize(XmlDocument xmlDoc, XmlElement xmlParent);
         bool Deserialize(XmlNode xmlNode);
         void SetInternalMember<T>(T t) where T:struct;
+        T GetInternalMember<T>() where T:struct;
     }
 }

@@ -85,6 +85,8 @@ namespace JalroLin.Data.DAO
                 if( IsValidObj( objVal ) ) this.OpeningDate = Convert.ToDateTime( objVal );
                 objVal = dbReader[FLD_ACTX_OPENINGBAL];
                 if( IsValidObj( objVal ) ) this.OpeningBalance = Convert.ToDouble( objVal );
+                objVal = dbReader[FLD_ACTX_CURRBAL];
+                if( IsValidObj( objVal ) ) this.CurrentBalance = Convert.ToDouble( objVal );
                 objVal = dbReader[FLD_ACTX_DESC];
                 if( IsValidObj( objVal ) ) this.Description = Convert.ToString( objVal );
                 objVal = dbReader[FLD_ACTX_INST];

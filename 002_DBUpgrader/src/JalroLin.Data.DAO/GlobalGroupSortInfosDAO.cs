@@ -3,7 +3,7 @@ using System.Data.OleDb;
 using ADOX;
 
 using JalroLin;
-using JalroLin.Utils;
+using JalroLin.Utilities;
 
 namespace JalroLin.Data.DAO
 {

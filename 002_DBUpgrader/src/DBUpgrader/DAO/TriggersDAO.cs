@@ -64,7 +64,7 @@ namespace JalroLin.Data.DAO {
                 if (triggersDAOx.Catalyst != null)
                 {
                     if (CatActType.IncomeSource == triggersDAOx.CatalystType)
-                        Catalyst = Convert.ToInt64(Upgrader.Instance.Mappings.IncomeSourcesMaps[Convert.ToInt64(triggersDAOx.Catalyst)]);
+                        Catalyst = Convert.ToInt64(Upgrader.Instance.Mappings.IncomeSourcesMaps[triggersDAOx.Catalyst]);
                     else if (CatActType.Memorized == triggersDAOx.CatalystType)
                         Catalyst = Convert.ToInt64(Upgrader.Instance.Mappings.TransactionsMaps[Convert.ToInt64(triggersDAOx.Catalyst)]);
                 }
@@ -74,7 +74,7 @@ namespace JalroLin.Data.DAO {
                 if (triggersDAOx.ActionType != CatActType.None)
                 {
                     if (CatActType.IncomeSource == triggersDAOx.ActionType)
-                        Action = Convert.ToInt64(Upgrader.Instance.Mappings.IncomeSourcesMaps[Convert.ToInt64(triggersDAOx.Action)]);
+                        Action = Convert.ToInt64(Upgrader.Instance.Mappings.IncomeSourcesMaps[triggersDAOx.Action]);
                     else if (CatActType.Memorized == triggersDAOx.ActionType)
                         Action = Convert.ToInt64(Upgrader.Instance.Mappings.TransactionsMaps[Convert.ToInt64(triggersDAOx.Action)]);
                 }

@@ -224,6 +224,10 @@ namespace JalroLin.Data.DAO
                 this.Address = acntsExDAO.Address;
                 #endregion Address
 
+                #region City
+                this.City = acntsExDAO.City;
+                #endregion City
+
                 #region State
                 this.State = acntsExDAO.State;
                 #endregion State

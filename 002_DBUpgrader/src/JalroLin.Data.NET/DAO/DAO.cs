@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
 
-using JalroLin.Utils;
+using JalroLin.Utilities;
 
 
 namespace JalroLin.Data.DAO

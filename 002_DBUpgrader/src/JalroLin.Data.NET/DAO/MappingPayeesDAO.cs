@@ -1,7 +1,7 @@
 using System;
 using System.Data.OleDb;
 
-using JalroLin.Utils;
+using JalroLin.Utilities;
 using JalroLin.Data.DAO;
 
 namespace JalroLin.Data.DAO

@@ -43,7 +43,7 @@ namespace JalroLin
         #region DLL imports
 
         [DllImport("User32.dll")]
-        public static extern int SendMessage(IntPtr hWnd, int Msg, int wParam, int lParam);
+        public static extern int SendMessage(IntPtr hWnd, int Msg, int wParam, IntPtr lParam);
 
         #endregion
 
@@ -154,7 +154,7 @@ namespace JalroLin
                 pstr = Marshal.StringToHGlobalUni(txt);
                 if (IntPtr.Zero != pstr)
                 {
-                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong((short)3, (short)lgMode), (int)pstr);
+                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong((short)3, (short)lgMode), pstr);
                     Marshal.FreeHGlobal(pstr);
                     pstr = IntPtr.Zero;
                 }
@@ -444,6 +444,7 @@ namespace JalroLin
                     SetPos(66);
 
                     Message(Operation.Insert, Tables.GlobalGroupSearchSubInfos);
+                    Mappings.GroupSubInfos = InsertGlobalSubInfo();
                     SetPos(67);
 
                     Message(Operation.Retrieve, Tables.GlobalGroupSortInfos);
@@ -548,7 +549,7 @@ namespace JalroLin
                 pfile = Marshal.StringToHGlobalUni(file);
                 if (IntPtr.Zero != pfile)
                 {
-                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong(encrypt ? (short)5 : (short)4, 0), (int)pfile);
+                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong(encrypt ? (short)5 : (short)4, 0), pfile);
                     Marshal.FreeHGlobal(pfile);
                     pfile = IntPtr.Zero;
                 }
@@ -564,7 +565,7 @@ namespace JalroLin
                 pfile = Marshal.StringToHGlobalUni(file);
                 if (IntPtr.Zero != pfile)
                 {
-                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong(6, 0), (int)pfile);
+                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong(6, 0), pfile);
                     Marshal.FreeHGlobal(pfile);
                     pfile = IntPtr.Zero;
                 }
@@ -580,7 +581,7 @@ namespace JalroLin
                 pfile = Marshal.StringToHGlobalUni(file);
                 if (IntPtr.Zero != pfile)
                 {
-                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong(7, 0), (int)pfile);
+                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong(7, 0), pfile);
                     Marshal.FreeHGlobal(pfile);
                     pfile = IntPtr.Zero;
                 }
