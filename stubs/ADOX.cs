@@ -38,21 +38,15 @@ namespace ADOX
                 con.Open();
                 try
                 {
-                    var cmd = new SqliteCommand("SELECT name, sql FROM sqlite_master WHERE type = 'table'", con.Inner);
+                    var cmd = new SqliteCommand("SELECT m.name, m.sql, c.name, c.type, c.pk FROM sqlite_master m JOIN pragma_table_info(m.name) c WHERE m.type = 'table'", con.Inner);
                     using (SqliteDataReader reader = cmd.ExecuteReader())
                     {
                         while (reader.Read())
-                            tables.Add(new Table { Name = reader.GetString(0), Columns = new List<Column>() });
-                    }
-                    foreach (Table t in tables)
-                    {
-                        var info = new SqliteCommand("SELECT name, type, pk, (SELECT sql FROM sqlite_master WHERE name = $t) FROM pragma_table_info($t)", con.Inner);
-                        info.Parameters.AddWithValue("$t", t.Name);
-                        using (SqliteDataReader reader = info.ExecuteReader())
                         {
-                            while (reader.Read())
-                                t.Columns.Add(new Column(this, t.Name, reader.GetString(0), reader.GetString(1),
-                                    reader.GetInt32(2) == 1 && reader.GetString(3).ToUpperInvariant().Contains("AUTOINCREMENT")));
+                            if (tables.Count == 0 || tables[tables.Count - 1].Name != reader.GetString(0))
+                                tables.Add(new Table { Name = reader.GetString(0), Columns = new List<Column>() });
+                            tables[tables.Count - 1].Columns.Add(new Column(this, reader.GetString(0), reader.GetString(2), reader.GetString(3),
+                                reader.GetInt32(4) == 1 && reader.GetString(1).ToUpperInvariant().Contains("AUTOINCREMENT")));
                         }
                     }
                 }
@@ -94,7 +88,7 @@ namespace ADOX
 
     public class Column
     {
-        public Column(Catalog catalog, string table, string name, string type, bool autoincrement)
+        internal Column(Catalog catalog, string table, string name, string type, bool autoincrement)
         {
             Name = name;
             Type = type.ToUpperInvariant().Contains("INT") ? DataTypeEnum.adInteger : 0;
@@ -127,7 +121,7 @@ namespace ADOX
         private readonly Action<object> _onSet;
         private object _value;
 
-        public Property(Action<object> onSet = null)
+        internal Property(Action<object> onSet = null)
         {
             _onSet = onSet;
         }

@@ -71,7 +71,7 @@ class Program
         if (!reader.Deserialize(read))
             return 1;
         CFX back = reader.GetInternalMember<CFX>();
-        Console.WriteLine("CFX " + back.MajorVersion + "." + back.MinorVersion);
+        Console.WriteLine("CFX major " + back.MajorVersion + ", minor " + back.MinorVersion);
         foreach (FinanicialInstution fi in back.FinancialInstitutions)
         {
             Console.WriteLine("FI " + fi.Name + " | " + fi.ID + " | " + fi.BankID + " | " + fi.URL);

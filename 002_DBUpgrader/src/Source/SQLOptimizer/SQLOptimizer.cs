@@ -250,7 +250,7 @@ namespace JalroLin
                     GetAllBudgetsData();
                     SetPos(16);
 
-                    Message(Operation.Insert, Tables.Allocators);
+                    Message(Operation.Insert, Tables.Budgets);
                     Mappings.BudgetMaps = InsertBudgets();
                     SetPos(17);
 
