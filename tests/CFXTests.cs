@@ -21,7 +21,7 @@ public class CFXTests
                             Type = "CHECKING", ID = 1001, TrxStartDate = "20240101", TrxEndDate = "20240131",
                             Transactions = new[]
                             {
-                                new Transaction { Date = "20240105", Payee = "Grocer", Memo = "food", Amount = "-42.10", Source = "card",
+                                new Transaction { Date = "20240105", Type = 3, ID = "T-1", Name = "GROCER #12", Payee = "Grocer", Memo = "food", Amount = "-42.10", Source = "card",
                                     Targets = new[] { new Target { Type = 1, Name = "Food" }, new Target { Type = 2, Name = "Home" } } }
                             }
                         }
@@ -46,16 +46,21 @@ public class CFXTests
         Account account = Assert.Single(first.Accounts);
         Assert.Equal(("CHECKING", 1001L, "20240101", "20240131"), (account.Type, account.ID, account.TrxStartDate, account.TrxEndDate));
         Transaction trx = Assert.Single(account.Transactions);
-        Assert.Equal(("20240105", "Grocer", "food", "-42.10", "card"), (trx.Date, trx.Payee, trx.Memo, trx.Amount, trx.Source));
+        Assert.Equal(("20240105", 3L, "T-1", "GROCER #12"), (trx.Date, trx.Type, trx.ID, trx.Name));
+        Assert.Equal(("Grocer", "food", "-42.10", "card"), (trx.Payee, trx.Memo, trx.Amount, trx.Source));
         Assert.Equal(new[] { (1L, "Food"), (2L, "Home") }, System.Array.ConvertAll(trx.Targets, t => (t.Type, t.Name)));
         Assert.Empty(back.FinancialInstitutions[1].Accounts);
     }
 
-    [Fact]
-    public void DocumentWithoutCFXElementGivesFalse()
+    [Theory]
+    [InlineData("<OFX><FI/></OFX>")]
+    // a target whose type is no number: the list's error reaches the caller
+    [InlineData("<CFX><FI><Name/><FIID/><BankID/><URL/><ACCOUNT><TYPE/><ACCOUNTID>1</ACCOUNTID><TRXLIST><STARTDATE/><ENDDATE/><TRX><DATE/><TRXTYPE>1</TRXTYPE>"
+        + "<TRXID/><NAME/><PAYEE/><MEMO/><AMOUNT/><SOURCE/><TARGETLIST TYPE=\"x\" Name=\"Food\"/></TRX></TRXLIST></ACCOUNT></FI></CFX>")]
+    public void UnreadableDocumentGivesFalse(string xml)
     {
         var doc = new XmlDocument();
-        doc.LoadXml("<OFX><FI/></OFX>");
+        doc.LoadXml(xml);
         Assert.False(new CFXImpl().Deserialize(doc));
     }
 }

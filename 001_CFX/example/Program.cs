@@ -25,12 +25,12 @@ class Program
                             {
                                 new Transaction
                                 {
-                                    Date = "20240105", Type = 1, ID = "T-1", Payee = "Grocer", Memo = "food", Amount = "-42.10", Source = "card",
+                                    Date = "20240105", Type = 1, ID = "T-1", Name = "GROCER #12", Payee = "Grocer", Memo = "food", Amount = "-42.10", Source = "card",
                                     Targets = new[] { new Target { Type = 1, Name = "Food" }, new Target { Type = 2, Name = "Household" } }
                                 },
                                 new Transaction
                                 {
-                                    Date = "20240110", Type = 2, ID = "T-2", Payee = "Employer", Memo = "pay", Amount = "2500.00", Source = "ach",
+                                    Date = "20240110", Type = 2, ID = "T-2", Name = "ACME PAYROLL", Payee = "Employer", Memo = "pay", Amount = "2500.00", Source = "ach",
                                     Targets = new[] { new Target { Type = 1, Name = "Unassigned" } }
                                 }
                             }
@@ -49,7 +49,7 @@ class Program
                             {
                                 new Transaction
                                 {
-                                    Date = "20240215", Type = 3, ID = "T-3", Payee = "Interest", Memo = "monthly", Amount = "3.75", Source = "bank",
+                                    Date = "20240215", Type = 3, ID = "T-3", Name = "INTEREST PAID", Payee = "Interest", Memo = "monthly", Amount = "3.75", Source = "bank",
                                     Targets = new[] { new Target { Type = 3, Name = "Savings goal" } }
                                 }
                             }
@@ -80,7 +80,7 @@ class Program
                 Console.WriteLine("  ACCOUNT " + account.Type + " " + account.ID + " " + account.TrxStartDate + "-" + account.TrxEndDate);
                 foreach (Transaction trx in account.Transactions)
                 {
-                    Console.WriteLine("    TRX " + trx.Date + " " + trx.Payee + " " + trx.Amount + " " + trx.Memo + " " + trx.Source);
+                    Console.WriteLine("    TRX " + trx.Date + " " + trx.Type + " " + trx.ID + " " + trx.Name + " " + trx.Payee + " " + trx.Amount + " " + trx.Memo + " " + trx.Source);
                     foreach (Target target in trx.Targets)
                         Console.WriteLine("      TARGET " + target.Type + " " + target.Name);
                 }

@@ -30,6 +30,7 @@ namespace CCFX
         public string Date;
         public long Type;
         public string ID;
+        public string Name;
         public string Payee;
         public string Memo;
         public string Amount;

@@ -10,11 +10,13 @@ namespace CCFX
             bool blnRet = false;
             try
             {
-                foreach (T item in arrItems)
+                // a list left null has no items
+                foreach (T item in arrItems ?? new T[0])
                 {
                     cxfSerialzer.SetInternalMember(item);
-                    cxfSerialzer.Serialize(xmlDoc, xmlEle);
+                    if (!cxfSerialzer.Serialize(xmlDoc, xmlEle)) return blnRet;
                 }
+                blnRet = true;
             }
             catch 
             {}
@@ -31,9 +33,10 @@ namespace CCFX
                 {
                     T member = new T();
                     cxfSerialzer.SetInternalMember<T>(member);
-                    cxfSerialzer.Deserialize(item);
+                    if (!cxfSerialzer.Deserialize(item)) return blnRet;
                     arrItems[index++] = cxfSerialzer.GetInternalMember<T>();
                 }
+                blnRet = true;
             }
             catch 
             { }
@@ -80,8 +83,7 @@ namespace CCFX
                 xmlEle.SetAttribute(MAJOR_VERSION, VERSION_NUMBER);
                 xmlDoc.AppendChild(xmlEle);
 
-                Utility.PostSerialize<FinanicialInstution>(_cfx.FinancialInstitutions, xmlDoc, xmlEle, new FIImpl());
-                blnRet = true;
+                blnRet = Utility.PostSerialize<FinanicialInstution>(_cfx.FinancialInstitutions, xmlDoc, xmlEle, new FIImpl());
             }
             catch 
             {
@@ -107,8 +109,7 @@ namespace CCFX
 
                 if (xmlEle == null) return blnRet;
                 xmlNodes = xmlEle.SelectNodes("FI");
-                Utility.PostDeserialize<FinanicialInstution>(ref _cfx.FinancialInstitutions, xmlNodes, new FIImpl());
-                blnRet = true;
+                blnRet = Utility.PostDeserialize<FinanicialInstution>(ref _cfx.FinancialInstitutions, xmlNodes, new FIImpl());
             }
             catch (XmlException xmlE)
             {
@@ -176,8 +177,7 @@ namespace CCFX
                 xmlEle.AppendChild(xmlParent);
 
 
-                Utility.PostSerialize<Account>(_fi.Accounts, xmlDoc, xmlEle, new AccountImpl());
-                blnRtn = true;
+                blnRtn = Utility.PostSerialize<Account>(_fi.Accounts, xmlDoc, xmlEle, new AccountImpl());
             }
             catch 
             {
@@ -198,8 +198,7 @@ namespace CCFX
                 _fi.URL = Node[NODE_FI_URL].InnerText;
                 
                 xmlNodes = Node.SelectNodes("ACCOUNT");
-                Utility.PostDeserialize<Account>(ref _fi.Accounts, xmlNodes, new AccountImpl());
-                blnRtn = true;
+                blnRtn = Utility.PostDeserialize<Account>(ref _fi.Accounts, xmlNodes, new AccountImpl());
             }
             catch 
             {
@@ -271,8 +270,7 @@ namespace CCFX
                 xmlEle.InnerText = _account.TrxEndDate;
                 xmlParent.AppendChild(xmlEle);
 
-                Utility.PostSerialize<Transaction>(_account.Transactions, xmlDoc, xmlParent, new TrxImpl());
-                blnRtn = true;
+                blnRtn = Utility.PostSerialize<Transaction>(_account.Transactions, xmlDoc, xmlParent, new TrxImpl());
             }
             catch (XmlException xmlE)
             {
@@ -299,8 +297,7 @@ namespace CCFX
                 _account.TrxEndDate = xmlChildNode[NODE_TRX_END_DATE].InnerText;
 
                 xmlNodes = xmlChildNode.SelectNodes("TRX");
-                Utility.PostDeserialize<Transaction>(ref _account.Transactions, xmlNodes, new TrxImpl());
-                blnRtn = true;
+                blnRtn = Utility.PostDeserialize<Transaction>(ref _account.Transactions, xmlNodes, new TrxImpl());
             }
             catch (XmlException xmlE)
             {
@@ -370,7 +367,7 @@ namespace CCFX
                 xmlEle.AppendChild(xmlParent);
 
                 xmlParent = xmlDoc.CreateElement(NODE_TRX_NAME);
-                xmlParent.InnerText = _trx.Date;
+                xmlParent.InnerText = _trx.Name;
                 xmlEle.AppendChild(xmlParent);
 
                 xmlParent = xmlDoc.CreateElement(NODE_TRX_PAYEE);
@@ -389,8 +386,7 @@ namespace CCFX
                 xmlParent.InnerText = _trx.Source;
                 xmlEle.AppendChild(xmlParent);
 
-                Utility.PostSerialize<Target>(_trx.Targets, xmlDoc, xmlEle, new TgtImpl());
-                blnRtn = true;
+                blnRtn = Utility.PostSerialize<Target>(_trx.Targets, xmlDoc, xmlEle, new TgtImpl());
             }
             catch (XmlException xmlE)
             {
@@ -406,14 +402,16 @@ namespace CCFX
             try
             {
                 _trx.Date = XmlParentnode[NODE_TRX_DATE].InnerText;
+                _trx.Type = long.Parse(XmlParentnode[NODE_TRX_TYPE].InnerText);
+                _trx.ID = XmlParentnode[NODE_TRX_ID].InnerText;
+                _trx.Name = XmlParentnode[NODE_TRX_NAME].InnerText;
                 _trx.Payee = XmlParentnode[NODE_TRX_PAYEE].InnerText;
                 _trx.Memo = XmlParentnode[NODE_TRX_MEMO].InnerText;
                 _trx.Amount = XmlParentnode[NODE_TRX_AMOUNT].InnerText;
                 _trx.Source = XmlParentnode[NODE_TRX_SOURCE].InnerText;
                  
                 xmlNodes = XmlParentnode.SelectNodes("TARGETLIST");
-                Utility.PostDeserialize<Target>(ref _trx.Targets, xmlNodes, new TgtImpl());
-                blnRtn = true;
+                blnRtn = Utility.PostDeserialize<Target>(ref _trx.Targets, xmlNodes, new TgtImpl());
 
             }
             catch (XmlException xmlE)
