@@ -194,6 +194,9 @@ namespace System.Data.OleDb
                 int i = _reader.GetOrdinal(name);
                 if (_reader.IsDBNull(i))
                     return DBNull.Value;
+                // as Jet, dates come back as DateTime (the text read under the invariant culture)
+                if (string.Equals(_reader.GetDataTypeName(i), "DATETIME", StringComparison.OrdinalIgnoreCase))
+                    return _reader.GetDateTime(i);
                 return string.Equals(_reader.GetDataTypeName(i), "GUID", StringComparison.OrdinalIgnoreCase) ? _reader.GetGuid(i) : _reader.GetValue(i);
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Microsoft.Data.Sqlite;
 using Xunit;
@@ -43,6 +44,24 @@ public static class OldFile
                 new SqliteCommand("PRAGMA rekey = '" + password + "'", con).ExecuteNonQuery();
         }
         return path;
+    }
+
+    // every row of every table, as text
+    public static string Dump(string path)
+    {
+        var dump = new System.Text.StringBuilder();
+        using (var con = new SqliteConnection("Data Source=" + path + ";Pooling=False"))
+        {
+            con.Open();
+            foreach (string table in Query(path, null, "name FROM sqlite_master WHERE type = 'table'").Split(','))
+            {
+                using (SqliteDataReader reader = new SqliteCommand("SELECT * FROM \"" + table + "\"", con).ExecuteReader())
+                    while (reader.Read())
+                        for (int i = 0; i < reader.FieldCount; i++)
+                            dump.Append(table + "." + reader.GetName(i) + "=" + Convert.ToString(reader.GetValue(i), CultureInfo.InvariantCulture) + "\n");
+            }
+        }
+        return dump.ToString();
     }
 
     // the values of one column expression over a FROM clause, sorted and joined with ","
@@ -91,7 +110,7 @@ public class UpgraderTests : IClassFixture<UpgradedFile>
     [InlineData("t.Ref || '>' || s.EnvelopeName || '>' || d.EnvelopeName FROM EnvelopeTransferTrans x JOIN Transactions t ON t.TransactionID = x.TransactionID JOIN Envelopes s ON s.EnvelopeID = x.SourceEnvelopeID JOIN Envelopes d ON d.EnvelopeID = x.TargetEnvelopeID", "R1>Food>Groceries,R3>Groceries>Food")]
     [InlineData("x.GoalName || '>' || a.AccountName || '>' || e.EnvelopeName FROM Goals x JOIN Accounts a ON a.AccountID = x.AccountID JOIN Envelopes e ON e.EnvelopeID = x.EnvelopeID", "Car>Savings>Food,Trip>Main>Groceries")]
     [InlineData("t.Ref || '>' || a.AccountName || '>' || e.EnvelopeName FROM HybridSubTrans x JOIN Transactions t ON t.TransactionID = x.TransactionID JOIN Accounts a ON a.AccountID = x.TargetAccountID JOIN Envelopes e ON e.EnvelopeID = x.TargetEnvelopeID", "R3>Main>Food,R3>Savings>Groceries")]
-    [InlineData("t.Ref || '>' || a.AccountName || '>' || e.EnvelopeName FROM HybridTrans x JOIN Transactions t ON t.TransactionID = x.TransactionID JOIN Accounts a ON a.AccountID = x.SourceAccountID JOIN Envelopes e ON e.EnvelopeID = x.SourceEnvelopeID", "R1>Savings>Groceries,R3>Main>Food")]
+    [InlineData("t.Ref || '>' || coalesce(a.AccountName, '') || '>' || e.EnvelopeName FROM HybridTrans x JOIN Transactions t ON t.TransactionID = x.TransactionID LEFT JOIN Accounts a ON a.AccountID = x.SourceAccountID JOIN Envelopes e ON e.EnvelopeID = x.SourceEnvelopeID", "R1>Savings>Groceries,R2>>Food,R3>Main>Food")]
     [InlineData("x.IncomeSourceName || '>' || a.AccountName || '>' || b.BudgetName FROM IncomeSources x JOIN Accounts a ON a.AccountID = x.AccountID JOIN Budgets b ON b.BudgetID = x.BudgetID", "Bonus>Savings>Yearly,Salary>Main>Monthly")]
     [InlineData("hex(s.Data) || '>' || i.IncomeSourceName FROM IncomeSourcesSchedule x JOIN Schedule s ON s.ScheduleID = x.ScheduleID JOIN IncomeSources i ON i.IncomeSourceID = x.IncomeSourceID", "AABB>Salary,CC>Bonus")]
     [InlineData("m.Ref || '>' || r.Ref FROM MacroTransactionRelation x JOIN Transactions m ON m.TransactionID = x.MainTransactionID JOIN Transactions r ON r.TransactionID = x.RelatedTransactionID", "R3>R1,R3>R2")]
@@ -118,6 +137,28 @@ public class UpgraderTests : IClassFixture<UpgradedFile>
     public void CarriesEveryRowWithItsReferencesRemapped(string sql, string expected)
     {
         Assert.Equal(expected, _upgraded.Query(sql));
+    }
+
+    [Fact]
+    public void WritesTheSameFileUnderAnotherCulture()
+    {
+        Assert.Equal("Main>2020-01-15 00:00:00>100.5,Savings>2021-02-01 00:00:00>0.0", _upgraded.Query("AccountName || '>' || OpeningDate || '>' || OpeningBalance FROM Accounts"));
+        string path = OldFile.Make(null);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            // a decimal comma, day-first dates with dots, and U+2212 as the minus sign
+            CultureInfo.CurrentCulture = new CultureInfo("fi-FI");
+            var output = new StringWriter();
+            Assert.True(new Host(output).Upgrade(path, "", "Main", "Savings"), output.ToString());
+            CultureInfo.CurrentCulture = culture;
+            Assert.Equal(OldFile.Dump(_upgraded.Path), OldFile.Dump(path));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+            File.Delete(path);
+        }
     }
 }
 

@@ -58,6 +58,7 @@ namespace JalroLin.Data.DAO
             this.Institution = null;
             this.Number = null;
             this.Address = null;
+            this.City = null;
             this.State = null;
             this.Zipcode = null;
             this.Website = null;

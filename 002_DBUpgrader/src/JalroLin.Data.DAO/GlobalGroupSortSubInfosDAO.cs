@@ -88,6 +88,7 @@ namespace JalroLin.Data.DAO
             {
                 objVal = dbReader[FLD_GGSSI_ID];
                 if( IsValidObj( objVal ) ) this.GroupSortSubInfoID = Convert.ToInt64( objVal );
+                bRet = true;
             }
             catch( Exception exc ) 
             {

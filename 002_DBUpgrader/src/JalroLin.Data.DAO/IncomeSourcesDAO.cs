@@ -99,11 +99,11 @@ namespace JalroLin.Data.DAO
                     + " ) VALUES ( "
                     + "'" + PrepareSQLString(this.IncomeSourceName) + "', "
                     + "'" + PrepareSQLString(this.Description) + "', "
-                    + this.Amount + ", "
+                    + PrepareSQLNumber(this.Amount) + ", "
                     + this.AccountID + ", "
                     + (0 < this.BudgetID ? this.BudgetID + ", " : "" )
                     + this.Basis + ", "
-                    + (this.Scheduled ? -1 : 0) + ", "
+                    + (this.Scheduled ? "-1" : "0") + ", "
                     + this.AllocationType
                     + " )";
             }

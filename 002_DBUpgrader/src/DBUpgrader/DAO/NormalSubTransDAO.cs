@@ -81,7 +81,7 @@ namespace JalroLin.Data.DAO {
                                     FLD_NST_TAG + " ) " +
                             "VALUES " +
                             "( " + TransactionID + ", " + TargetEnvelopeID + ", " +
-                                    Amount + ", '" + PrepareSQLString(Tag) + "' )";
+                                    PrepareSQLNumber(Amount) + ", '" + PrepareSQLString(Tag) + "' )";
 
             }
             catch (Exception e)

@@ -94,6 +94,7 @@ namespace JalroLin.Data.DAO {
                 obj = dbReader[FLD_RFLD_ID];
                 if (IsValidObj(obj))
                     ReportFieldID = Convert.ToInt64(obj);
+                bResult = true;
             }
             catch (Exception e)
             {
@@ -126,11 +127,11 @@ namespace JalroLin.Data.DAO {
                             PrepareSQLString(TableName) + "', '" +
                             PrepareSQLString(FieldName) + "', '" +
                             PrepareSQLString(FieldDisplayName) + "', " +
-                            FieldWidth + ", " +
-                            ((FieldSelected == true) ? -1 : 0) + ", " +
+                            PrepareSQLNumber(FieldWidth) + ", " +
+                            ((FieldSelected == true) ? "-1" : "0") + ", " +
                             FieldOrder + ", " +
                             FieldAlign + ", " +
-                            ((FieldMust == true) ? -1 : 0) + " )";
+                            ((FieldMust == true) ? "-1" : "0") + " )";
             }
             catch (Exception e)
             {
@@ -143,12 +144,12 @@ namespace JalroLin.Data.DAO {
             try
             {
                 strSQL = "UPDATE " + TABLE_RFLD +
-                        " SET " + FLD_RFLD_FLDWDTH + " = " + FieldWidth +
+                        " SET " + FLD_RFLD_FLDWDTH + " = " + PrepareSQLNumber(FieldWidth) +
                             ", " + FLD_RFLD_DISPNAME + " = '" + PrepareSQLString(FieldDisplayName) + "'" +
-                            ", " + FLD_RFLD_FLDSEL + " = " + ((FieldSelected == true) ? -1 : 0) +
+                            ", " + FLD_RFLD_FLDSEL + " = " + ((FieldSelected == true) ? "-1" : "0") +
                             ", " + FLD_RFLD_FLDORDR + " = " + FieldOrder +
                             ", " + FLD_RFLD_FLDALGN + " = " + FieldAlign +
-                            ", " + FLD_RFLD_FLDMUST + " = " + ((FieldMust == true) ? -1 : 0) +
+                            ", " + FLD_RFLD_FLDMUST + " = " + ((FieldMust == true) ? "-1" : "0") +
                         " WHERE " + FLD_RFLD_RPID + " = " + ReportID +
                         " AND " + FLD_RFLD_TBNAME + " = '" + PrepareSQLString(TableName) + "'" +
                         " AND " + FLD_RFLD_FLDNAME + " = '" + PrepareSQLString(FieldName) + "'"; ;

@@ -110,9 +110,9 @@ namespace JalroLin.Data.DAO
                               "Status " +
                            ") VALUES ( " +
                            AccountID + ", " +
-                           ClosingBalance + ", " +
-                           (ClosingDate == null ? "" : "'" + ClosingDate + "', ") +
-                           (ReconcileDate == null ? "" : "'" + ReconcileDate + "', ") +
+                           PrepareSQLNumber(ClosingBalance) + ", " +
+                           (ClosingDate == null ? "" : "'" + PrepareSQLDate(ClosingDate) + "', ") +
+                           (ReconcileDate == null ? "" : "'" + PrepareSQLDate(ReconcileDate) + "', ") +
                            Status +
                            " )";
                 #endregion
@@ -323,8 +323,8 @@ namespace JalroLin.Data.DAO
                               " ) VALUES ( " +
                               ReportID + ", " +
                               ConditionType + ", " +
-                              ConditionAmount + ", " +
-                              ConditionJoin +
+                              PrepareSQLNumber(ConditionAmount) + ", " +
+                              PrepareSQLNumber(ConditionJoin) +
                               " )";
                 #endregion
             }
@@ -458,6 +458,8 @@ namespace JalroLin.Data.DAO
                 {
                     ParentEnvelopeID = Convert.ToInt64(dbReader[FLD_ENV_PID]);
                 }
+
+                blnResult = true;
             }
             catch (Exception ex)
             {
@@ -478,9 +480,9 @@ namespace JalroLin.Data.DAO
                               "'" + PrepareSQLString(EnvelopeName) + "', " +
                               "'" + PrepareSQLString(Description) + "', " +
                               ParentEnvelopeID + ", " +
-                              (TaxRelated ? -1 : 0) + ", " +
-                              (Display ? -1 : 0) + ", " +
-                              CurrentBalance +
+                              (TaxRelated ? "-1" : "0") + ", " +
+                              (Display ? "-1" : "0") + ", " +
+                              PrepareSQLNumber(CurrentBalance) +
                               " )";
                 #endregion
             }
@@ -503,9 +505,9 @@ namespace JalroLin.Data.DAO
                 #region Statement
                 strSQL = "UPDATE Envelopes SET " +
                             "Description = '" + PrepareSQLString(Description) + "', " +
-                            "TaxRelated = " + (TaxRelated ? -1 : 0) + ", " +
-                            "Display = " + (Display ? -1 : 0) + ", " +
-                            "CurrentBalance = " + CurrentBalance +
+                            "TaxRelated = " + (TaxRelated ? "-1" : "0") + ", " +
+                            "Display = " + (Display ? "-1" : "0") + ", " +
+                            "CurrentBalance = " + PrepareSQLNumber(CurrentBalance) +
                             " WHERE EnvelopeName = " + "'" + PrepareSQLString(EnvelopeName) + "'";
                 #endregion
             }
@@ -790,7 +792,7 @@ namespace JalroLin.Data.DAO
                               " ) VALUES ( " +
                               BudgetID + ", " +
                               EnvelopeID + ", " +
-                              Amount +
+                              PrepareSQLNumber(Amount) +
                               " )";
                 #endregion
             }

@@ -48,6 +48,7 @@ namespace JalroLin.Data.DAO
                 BudgetName                  = daoX.BudgetName;
                 AllocationType              = daoX.AllocationType;
                 OverageEnvelopeID           = (long) Upgrader.Instance.Mappings.EnvelopesMaps[ "Unassigned" ];
+                fSuccess                    = true;
             }
             catch( Exception e )
             {

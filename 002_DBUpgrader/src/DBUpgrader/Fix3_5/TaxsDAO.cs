@@ -86,7 +86,7 @@ namespace JalroLin.Data.DAO
                             + IncomeSourceID            + ", " 
                             + AccountID                 + ", " 
                             + EnvelopeID                + ", " 
-                            + Amount                    + ", " 
+                            + PrepareSQLNumber(Amount)  + ", " 
                             + Type + 
                             " )";
             }

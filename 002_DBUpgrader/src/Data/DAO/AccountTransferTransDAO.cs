@@ -145,7 +145,7 @@ namespace JalroLin.Data.DAO
             try
             {
                 strSQL = "INSERT INTO  AccountTransferTrans ( TransactionID, SourceAccountID, TargetAccountID, Amount, CR, Tag ) VALUES ( "
-                    + this.TransactionId + ", " + this.SourceAccountId + ", " + this.TargetAccountId + ", " + this.Amount + ", '"
+                    + this.TransactionId + ", " + this.SourceAccountId + ", " + this.TargetAccountId + ", " + PrepareSQLNumber(this.Amount) + ", '"
                     + this.PrepareSQLString(this.CR) + "', '" + this.PrepareSQLString(this.Tag) + "' )";
             }
             catch (Exception ex)

@@ -275,8 +275,8 @@ namespace JalroLin.Data.DAO
                     + "OpeningBalance, CurrentBalance, Description, Institution, AccountNumber, Address, City, State, ZipCode, "
                     + "Website, Email, Phone, Fax, Visible ) VALUES ( '"
                     + this.PrepareSQLString(this.Name) + "', " + this.Type + ", "
-                    + (this.OpeningDate.HasValue ? "'" + this.OpeningDate + "', " : "")
-                    + this.OpeningBalance + ", " + this.CurrentBalance + ", '"
+                    + (this.OpeningDate.HasValue ? "'" + PrepareSQLDate(this.OpeningDate) + "', " : "")
+                    + PrepareSQLNumber(this.OpeningBalance) + ", " + PrepareSQLNumber(this.CurrentBalance) + ", '"
                     + this.PrepareSQLString(this.Description) + "', '"
                     + this.PrepareSQLString(this.Institution) + "', '" + this.PrepareSQLString(this.AccountNumber) + "', '"
                     + this.PrepareSQLString(this.Address) + "', '" + this.PrepareSQLString(this.City) + "', '"

@@ -91,6 +91,8 @@ namespace JalroLin.Data.DAO
                 #region
                 this.NextSerialNumber = cExDAO.NextSerialNumber;
                 #endregion
+
+                bSuccess = true;
             }
             catch (Exception ex)
             {
@@ -110,7 +112,7 @@ namespace JalroLin.Data.DAO
                 + "NextSerialNumber ) VALUES ( "
                 + (0 < this.AccountID ? "" + this.AccountID + ", " : "")
                 + (0 < this.EnvelopeID ? "" + this.EnvelopeID + ", " : "")
-                + "" + this.NextSerialNumber
+                + PrepareSQLNumber(this.NextSerialNumber)
                 + ") ";
             }
             catch (Exception ex)

@@ -102,7 +102,7 @@ namespace JalroLin.Data.DAO {
 					(0 < TransactionID ? (TransactionID + ", ") : "") +
 					(0 < SourceEnvelopeID ? (SourceEnvelopeID + ", ") : "") +
 					(0 < TargetEnvelopeID ? (TargetEnvelopeID + ", ") : "") +
-					Amount + ", '" + PrepareSQLString(Tag) + "' )";
+					PrepareSQLNumber(Amount) + ", '" + PrepareSQLString(Tag) + "' )";
 			} catch (Exception ex) {
 				Upgrader.Instance.Log(LogMode.Error, "[EnvelopeTransferTransDAO::PrepareInsertSQL] " + ex.Message);
 			}

@@ -163,8 +163,8 @@ namespace JalroLin.Data.DAO
                     + this.PrepareSQLString(this.GoalName) + "', " 
                     + (0 < this.AccountID ? "" + this.AccountID + ", " : "")
                     + (0 < this.EnvelopeID ? "" + this.EnvelopeID + ", " : "")
-                    + this.Amount + ", "
-                    + (this.TargetDate.HasValue ? "'" + this.TargetDate + "', " : "")
+                    + PrepareSQLNumber(this.Amount) + ", "
+                    + (this.TargetDate.HasValue ? "'" + PrepareSQLDate(this.TargetDate) + "', " : "")
                     + this.IntervalType + ", " 
                     + this.ForecastType + " )";
             }

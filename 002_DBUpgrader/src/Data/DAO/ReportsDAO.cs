@@ -188,10 +188,10 @@ namespace JalroLin.Data.DAO {
 					(IsSystem ? "-1" : "0") + ", " +
 					ReportType + ", " + TabPageMask + ", " + TitleFontSize + ", " + HeadingFontSize + ", " +
 					ColumnFontSize + ", " + PresetDateType + ", " +
-					(BeginDate != null ? ("'" + BeginDate + "', ") : "") +
-					(EndDate != null ? ("'" + EndDate + "', ") : "") +
-					ReportMode + ", " + TopMargin + ", " + BottomMargin + ", " + RightMargin + ", " +
-					LeftMargin + ", " + PageOrientation + " )";
+					(BeginDate != null ? ("'" + PrepareSQLDate(BeginDate) + "', ") : "") +
+					(EndDate != null ? ("'" + PrepareSQLDate(EndDate) + "', ") : "") +
+					ReportMode + ", " + PrepareSQLNumber(TopMargin) + ", " + PrepareSQLNumber(BottomMargin) + ", " + PrepareSQLNumber(RightMargin) + ", " +
+					PrepareSQLNumber(LeftMargin) + ", " + PageOrientation + " )";
 			} catch (Exception ex) {
 				Upgrader.Instance.Log(LogMode.Error, "[ReportsDAO::PrepareInsertSQL] " + ex.Message);
 			}
@@ -205,11 +205,11 @@ namespace JalroLin.Data.DAO {
 					"ReportType = " + ReportType + ", TabPageMask = " + TabPageMask + ", " +
 					"TitleFontSize = " + TitleFontSize + ", HeadingFontSize = " + HeadingFontSize + ", " +
 					"ColumnFontSize = " + ColumnFontSize + ", PresetDateType = " + PresetDateType + ", " +
-					(BeginDate != null ? ("BeginDate = '" + BeginDate + "', ") : "") +
-					(EndDate != null ? ("EndDate = '" + EndDate + "', ") : "") +
-					"ReportMode = " + ReportMode + ", TopMargin = " + TopMargin + ", " +
-					"BottomMargin = " + BottomMargin + ", RightMargin = " + RightMargin + ", " +
-					"LeftMargin = " + LeftMargin + ", PageOrientation = " + PageOrientation + " " +
+					(BeginDate != null ? ("BeginDate = '" + PrepareSQLDate(BeginDate) + "', ") : "") +
+					(EndDate != null ? ("EndDate = '" + PrepareSQLDate(EndDate) + "', ") : "") +
+					"ReportMode = " + ReportMode + ", TopMargin = " + PrepareSQLNumber(TopMargin) + ", " +
+					"BottomMargin = " + PrepareSQLNumber(BottomMargin) + ", RightMargin = " + PrepareSQLNumber(RightMargin) + ", " +
+					"LeftMargin = " + PrepareSQLNumber(LeftMargin) + ", PageOrientation = " + PageOrientation + " " +
 					"WHERE ReportName = " +
 					"'" + PrepareSQLString(ReportName) + "'";
 			} catch (Exception ex) {

@@ -113,7 +113,7 @@ namespace JalroLin.Data.DAO {
 					"DataLen, Data ) " +
 					"VALUES ( " +
 					AlreadyExecutedCount + ", " +
-					(NextExecutedDate == null ? "" : ("'" + NextExecutedDate + "', ")) +
+					(NextExecutedDate == null ? "" : ("'" + PrepareSQLDate(NextExecutedDate) + "', ")) +
 					DataLen + ", @_DATA )";
 			} catch (Exception ex) {
 				Upgrader.Instance.Log(LogMode.Error, "[ScheduleDAO::PrepareInsertSQL] " + ex.Message);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
+using System.Globalization;
 
 using JalroLin.Utilities;
 
@@ -65,6 +66,7 @@ namespace JalroLin.Data.DAO
             catch (Exception e)
             {
                 Upgrader.Instance.Log(LogMode.Error, "[DAO::ExecuteSQL] " + e.Message);
+                throw;
             }
         }
 
@@ -378,6 +380,17 @@ namespace JalroLin.Data.DAO
             }
 
             return sqlString;
+        }
+
+        // numbers and dates go into the SQL text the same way under every culture
+        protected string PrepareSQLNumber(IFormattable number)
+        {
+            return number.ToString(null, CultureInfo.InvariantCulture);
+        }
+
+        protected string PrepareSQLDate(DateTime? date)
+        {
+            return date.Value.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         #endregion

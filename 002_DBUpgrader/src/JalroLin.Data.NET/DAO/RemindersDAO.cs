@@ -119,9 +119,9 @@ namespace JalroLin.Data.DAO
                     + " ) VALUES ( '"
                     + PrepareSQLString(this.ReminderName) + "', '"
                     + PrepareSQLString(this.Description) + "', "
-                    + ((Scheduled == true) ? DAO.DB_TRUE : 0) + ", "
-                    + ((Snooze == true) ? DAO.DB_TRUE : 0) + ", "
-                    + SnoozeInterval + ((SnoozeStart.HasValue == true) ? ( ", '" + SnoozeStart + "'") : "") + ")";
+                    + PrepareSQLNumber((Scheduled == true) ? DAO.DB_TRUE : 0) + ", "
+                    + PrepareSQLNumber((Snooze == true) ? DAO.DB_TRUE : 0) + ", "
+                    + SnoozeInterval + ((SnoozeStart.HasValue == true) ? ( ", '" + PrepareSQLDate(SnoozeStart) + "'") : "") + ")";
             }
             catch (Exception e)
             {

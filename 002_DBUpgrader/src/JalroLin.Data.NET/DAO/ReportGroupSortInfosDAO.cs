@@ -140,6 +140,7 @@ namespace JalroLin.Data.DAO
                     ReportGroupSortID = Convert.ToInt64(o);
                 }
 
+                bRes = true;
             }
             catch (Exception e)
             {

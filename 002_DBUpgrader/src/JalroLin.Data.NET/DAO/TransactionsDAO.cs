@@ -154,16 +154,16 @@ namespace JalroLin.Data.DAO
                 strSQL = "INSERT INTO Transactions( IsOpening, IsMemroized, Type, "
                     + ((TrxDate.HasValue == true) ? "TrxDate, " : "")
                     + "Ref, Payee, CR, TrxMemo, AttachmentLen, Dummy ) VALUES ( "
-                    + ((IsOpening == true) ? DAO.DB_TRUE : 0)
-                    + ", " + ((IsMemorized == true) ? DAO.DB_TRUE : 0)
+                    + PrepareSQLNumber((IsOpening == true) ? DAO.DB_TRUE : 0)
+                    + ", " + PrepareSQLNumber((IsMemorized == true) ? DAO.DB_TRUE : 0)
                     + ", " + Type + ", "
-                    + ((TrxDate.HasValue == true) ? "'" + TrxDate + "', '" : "'")
+                    + ((TrxDate.HasValue == true) ? "'" + PrepareSQLDate(TrxDate) + "', '" : "'")
                     + PrepareSQLString(Ref) + "', '"
                     + PrepareSQLString(Payee) + "', '"
                     + PrepareSQLString(CR) + "', '"
                     + PrepareSQLString(TrxMemo) + "', "
                     + AttachmentLen + ", "
-                    + ((Dummy == true) ? DAO.DB_TRUE : 0)
+                    + PrepareSQLNumber((Dummy == true) ? DAO.DB_TRUE : 0)
                     + " )";
             }
             catch (Exception e)

@@ -128,7 +128,7 @@ namespace JalroLin.Data.DAO
 					( 0 < SourceAccountID ? SourceAccountID + ", " : "" )	+
 					( 0 < SourceEnvelopeID ? SourceEnvelopeID + ", " : "" ) +
 					( Guid.Empty != ArchiveID ? "'" + ArchiveID + "', " : "" )	+
-					Amount + " )";
+					PrepareSQLNumber( Amount ) + " )";
 			}
 			catch ( Exception exp )
 			{

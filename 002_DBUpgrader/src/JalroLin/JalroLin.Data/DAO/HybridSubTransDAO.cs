@@ -135,7 +135,7 @@ namespace JalroLin.Data.DAO
 					( 0 < TransactionID ? TransactionID + ", " : "" ) +
 					( 0 < TargetAccountID ? TargetAccountID + ", " : "" ) +
 					( 0 < TargetEnvelopeID ? TargetEnvelopeID + ", " : "" )	+
-					Amount + ", '" + PrepareSQLString( Tag ) + "', '" + PrepareSQLString( CR ) + "' )";
+					PrepareSQLNumber( Amount ) + ", '" + PrepareSQLString( Tag ) + "', '" + PrepareSQLString( CR ) + "' )";
 			}
 			catch ( Exception exp )
 			{

@@ -84,13 +84,13 @@ namespace JalroLin.Data.DAO
 			{
 				strSQL = 
 					"INSERT INTO HybridTrans( " + 
-					( 0 < TransactionID ? "TransactionID, " : "" ) +
-					( 0 < SourceAccountID ? FLD_HST_ACTID : "" ) +
-					( 0 < SourceEnvelopeID ? ", SourceEnvelopeID" : "" ) +
+					( 0 < TransactionID ? "TransactionID" : "" ) +
+					( 0 < SourceAccountID ? ( 0 < TransactionID ? ", " : "" ) + FLD_HST_ACTID : "" ) +
+					( 0 < SourceEnvelopeID ? ( 0 < TransactionID || 0 < SourceAccountID ? ", " : "" ) + "SourceEnvelopeID" : "" ) +
 					" ) VALUES ( " +
-					( 0 < TransactionID ? TransactionID + ", " : "" ) + 
-					( 0 < SourceAccountID ? "" + SourceAccountID : "" ) +
-					( 0 < SourceEnvelopeID ? ", " + SourceEnvelopeID : "" ) +
+					( 0 < TransactionID ? "" + TransactionID : "" ) + 
+					( 0 < SourceAccountID ? ( 0 < TransactionID ? ", " : "" ) + SourceAccountID : "" ) +
+					( 0 < SourceEnvelopeID ? ( 0 < TransactionID || 0 < SourceAccountID ? ", " : "" ) + SourceEnvelopeID : "" ) +
 					" )";
 			}
 			catch ( Exception exp )

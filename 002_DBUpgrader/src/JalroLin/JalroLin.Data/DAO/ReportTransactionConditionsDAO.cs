@@ -106,7 +106,7 @@ namespace JalroLin.Data.DAO
                     "INSERT INTO ReportTransactionConditions ( ReportID, " +
                     "ConditionFieldName, ConditionFieldValue, ConditionJoin ) VALUES ( " +
 					ReportID + ", '" + PrepareSQLString( ConditionFieldName )  + "', '" +
-					PrepareSQLString( ConditionFieldValue ) + "', " + ConditionJoin + " )";
+					PrepareSQLString( ConditionFieldValue ) + "', " + PrepareSQLNumber( ConditionJoin ) + " )";
 			}
 			catch ( Exception exp )
 			{

@@ -139,6 +139,7 @@ namespace JalroLin.Data.DAO
 				{
 					ReportID = Convert.ToInt64( dbValue );
 				}				
+				bOK = true;
 			}
 			catch ( Exception exp )
 			{

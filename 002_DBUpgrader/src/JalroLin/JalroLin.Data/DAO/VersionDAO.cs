@@ -68,6 +68,7 @@ namespace JalroLin.Data.DAO
 				MajorVersion = dbVersion.MajorVersion;
 				MinorVersion = dbVersion.MinorVersion;
 				BuildNumber = dbVersion.BuildNumber;
+				bOK = true;
 			}
 			catch ( Exception exp )
 			{
