@@ -183,6 +183,28 @@ public class UpgraderRuleTests
     }
 
     [Fact]
+    public void AFailedStepKeepsTheOldFile()
+    {
+        string path = OldFile.Make(null);
+        try
+        {
+            using (var con = new SqliteConnection("Data Source=" + path + ";Pooling=False"))
+            {
+                con.Open();
+                new SqliteCommand("DROP TABLE Taxs", con).ExecuteNonQuery();
+            }
+            var output = new StringWriter();
+            Assert.False(new Host(output).Upgrade(path, "", "Main", "Savings"));
+            Assert.Contains("Error: [DAO::GetAllRows] SQLite Error 1: 'no such table: Taxs'.", output.ToString());
+            Assert.Equal("Checking,Saving", OldFile.Query(path, null, "AccountType FROM Accounts"));
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+    }
+
+    [Fact]
     public void MissingOldFileWritesNothing()
     {
         string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");

@@ -89,6 +89,7 @@ namespace JalroLin
         private List<TriggersExDAO> _trigEx;
         private List<VersionExDAO> _versEx;
         private long _lastRptID;
+        private bool _failed;
 
         #region Instance
 
@@ -149,6 +150,7 @@ namespace JalroLin
         public void Log(LogMode lgMode, string txt)
         {
             IntPtr pstr = IntPtr.Zero;
+            if (LogMode.Error == lgMode) _failed = true;
             if (IntPtr.Zero != _hWnd)
             {
                 pstr = Marshal.StringToHGlobalUni(txt);
@@ -174,6 +176,7 @@ namespace JalroLin
             {
                 this._hWnd = hWnd;
                 _optimizer = this;
+                _failed = false;
 
                 SetPos(1);
 
@@ -674,12 +677,18 @@ namespace JalroLin
 
             try
             {
-                File.Delete(SourceDB);
+                // after a failed step (logged as an error) the old file stays as it is
+                if (_failed)
+                {
+                    File.Delete(TargetDB);
+                    return bReturn;
+                }
                 if (null != SourceTempDB && 0 < SourceTempDB.Length)
                 {
                     File.Delete(SourceTempDB);
                 }
-                File.Move(TargetDB, SourceDB);
+                // replaces the old file in one step: a failed move leaves it in place
+                File.Move(TargetDB, SourceDB, true);
                 bReturn = true;
             }
             catch (Exception ex)
