@@ -1,6 +1,0 @@
-namespace JalroLin.Data.DAO
-{
-    #region Enums
-
-    #endregion Enums
-}
