@@ -48,7 +48,7 @@ namespace JalroLin
         #endregion
 
         private IntPtr _hWnd = IntPtr.Zero;
-        private static Upgrader _optimizer;
+        private static Upgrader _instance;
 
         private List<AccountsExDAO> _accountsEx;
         private List<NormalTransExDAO> _normTransEx;
@@ -97,12 +97,12 @@ namespace JalroLin
         {
             get
             {
-                if (_optimizer == null)
+                if (_instance == null)
                 {
-                    _optimizer = new Upgrader();
+                    _instance = new Upgrader();
                 }
 
-                return _optimizer;
+                return _instance;
             }
         }
         #endregion
@@ -156,7 +156,7 @@ namespace JalroLin
                 pstr = Marshal.StringToHGlobalUni(txt);
                 if (IntPtr.Zero != pstr)
                 {
-                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong((short)3, (short)lgMode), pstr);
+                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong((short)UpdateMode.Log, (short)lgMode), pstr);
                     Marshal.FreeHGlobal(pstr);
                     pstr = IntPtr.Zero;
                 }
@@ -175,7 +175,7 @@ namespace JalroLin
             try
             {
                 this._hWnd = hWnd;
-                _optimizer = this;
+                _instance = this;
                 _failed = false;
 
                 SetPos(1);
@@ -531,7 +531,7 @@ namespace JalroLin
         {
             if (IntPtr.Zero != _hWnd)
             {
-                SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong((short)1, (short)o), (int)(t));
+                SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong((short)UpdateMode.Info, (short)o), (int)(t));
             }
         }
 
@@ -539,7 +539,7 @@ namespace JalroLin
         {
             if (IntPtr.Zero != _hWnd)
             {
-                SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong((short)2, (short)0), iPos);
+                SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong((short)UpdateMode.Position, 0), iPos);
             }
         }
 
@@ -552,7 +552,7 @@ namespace JalroLin
                 pfile = Marshal.StringToHGlobalUni(file);
                 if (IntPtr.Zero != pfile)
                 {
-                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong(encrypt ? (short)5 : (short)4, 0), pfile);
+                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong(encrypt ? (short)UpdateMode.Encrypt : (short)UpdateMode.Decrypt, 0), pfile);
                     Marshal.FreeHGlobal(pfile);
                     pfile = IntPtr.Zero;
                 }
@@ -568,7 +568,7 @@ namespace JalroLin
                 pfile = Marshal.StringToHGlobalUni(file);
                 if (IntPtr.Zero != pfile)
                 {
-                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong(6, 0), pfile);
+                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong((short)UpdateMode.SetDestination, 0), pfile);
                     Marshal.FreeHGlobal(pfile);
                     pfile = IntPtr.Zero;
                 }
@@ -584,7 +584,7 @@ namespace JalroLin
                 pfile = Marshal.StringToHGlobalUni(file);
                 if (IntPtr.Zero != pfile)
                 {
-                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong(7, 0), pfile);
+                    SendMessage(_hWnd, CC_PDLG_PROGRESS, MakeLong((short)UpdateMode.SetSource, 0), pfile);
                     Marshal.FreeHGlobal(pfile);
                     pfile = IntPtr.Zero;
                 }
@@ -609,7 +609,7 @@ namespace JalroLin
             {
                 if (null != password && 0 < password.Length)
                 {
-                    DbHelper.SetConnection(Instance.TargetConnection + " Mode = 12;");
+                    DbHelper.SetConnection(Instance.TargetConnection + DbHelper.EXCLUSIVE_MODE);
 					cnn = DbHelper.GetConnection();
 
                     sql = "ALTER DATABASE PASSWORD [" + password + "] NULL";
@@ -637,18 +637,18 @@ namespace JalroLin
 
         private string ProcessSource()
         {
-            string sqlcon = null;
+            string path = null;
 
             try
             {
-				sqlcon = SourceDB;
+				path = SourceDB;
             }
             catch (Exception ex)
             {
                 Log(LogMode.Error, "[Upgrader::ProcessSource] " + ex.Message);
             }
 
-            return sqlcon;
+            return path;
         }
 
         private bool ProcessDestination()
