@@ -118,7 +118,7 @@ namespace JalroLin.Data.DAO {
 				strSQL = "INSERT INTO Attachments ( TransactionID, AttachmentLength, AttachmentData, "+
 					"AttachmentName, NeedFix ) VALUES ( " +
 					TransactionID + ", " + AttachmentLength + ", @_DATA, " +
-					"'" + PrepareSQLString(AttachmentName) + "', " + (NeedFix ? "-1" : "0") + " )";
+					"'" + PrepareSQLString(AttachmentName) + "', " + PrepareSQLNumber(NeedFix ? DAO.DB_TRUE : 0) + " )";
 			} catch (Exception ex) {
 				Upgrader.Instance.Log(LogMode.Error, "[AttachmentsDAO::PrepareInsertSQL] " + ex.Message);
 			}

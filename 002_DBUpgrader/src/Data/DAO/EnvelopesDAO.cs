@@ -143,8 +143,8 @@ namespace JalroLin.Data.DAO
                               "'" + PrepareSQLString(EnvelopeName) + "', " +
                               "'" + PrepareSQLString(Description) + "', " +
                               ParentEnvelopeID + ", " +
-                              (TaxRelated ? "-1" : "0") + ", " +
-                              (Display ? "-1" : "0") + ", " +
+                              PrepareSQLNumber(TaxRelated ? DAO.DB_TRUE : 0) + ", " +
+                              PrepareSQLNumber(Display ? DAO.DB_TRUE : 0) + ", " +
                               PrepareSQLNumber(CurrentBalance) +
                               " )";
                 #endregion
@@ -168,8 +168,8 @@ namespace JalroLin.Data.DAO
                 #region Statement
                 strSQL = "UPDATE Envelopes SET " +
                             "Description = '" + PrepareSQLString(Description) + "', " +
-                            "TaxRelated = " + (TaxRelated ? "-1" : "0") + ", " +
-                            "Display = " + (Display ? "-1" : "0") + ", " +
+                            "TaxRelated = " + PrepareSQLNumber(TaxRelated ? DAO.DB_TRUE : 0) + ", " +
+                            "Display = " + PrepareSQLNumber(Display ? DAO.DB_TRUE : 0) + ", " +
                             "CurrentBalance = " + PrepareSQLNumber(CurrentBalance) +
                             " WHERE EnvelopeName = " + "'" + PrepareSQLString(EnvelopeName) + "'";
                 #endregion

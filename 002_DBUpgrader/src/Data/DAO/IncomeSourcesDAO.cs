@@ -103,7 +103,7 @@ namespace JalroLin.Data.DAO
                     + this.AccountID + ", "
                     + (0 < this.BudgetID ? this.BudgetID + ", " : "" )
                     + this.Basis + ", "
-                    + (this.Scheduled ? "-1" : "0") + ", "
+                    + PrepareSQLNumber(this.Scheduled ? DAO.DB_TRUE : 0) + ", "
                     + this.AllocationType
                     + " )";
             }

@@ -128,10 +128,10 @@ namespace JalroLin.Data.DAO {
                             PrepareSQLString(FieldName) + "', '" +
                             PrepareSQLString(FieldDisplayName) + "', " +
                             PrepareSQLNumber(FieldWidth) + ", " +
-                            ((FieldSelected == true) ? "-1" : "0") + ", " +
+                            PrepareSQLNumber((FieldSelected == true) ? DAO.DB_TRUE : 0) + ", " +
                             FieldOrder + ", " +
                             FieldAlign + ", " +
-                            ((FieldMust == true) ? "-1" : "0") + " )";
+                            PrepareSQLNumber((FieldMust == true) ? DAO.DB_TRUE : 0) + " )";
             }
             catch (Exception e)
             {
@@ -146,10 +146,10 @@ namespace JalroLin.Data.DAO {
                 strSQL = "UPDATE " + TABLE_RFLD +
                         " SET " + FLD_RFLD_FLDWDTH + " = " + PrepareSQLNumber(FieldWidth) +
                             ", " + FLD_RFLD_DISPNAME + " = '" + PrepareSQLString(FieldDisplayName) + "'" +
-                            ", " + FLD_RFLD_FLDSEL + " = " + ((FieldSelected == true) ? "-1" : "0") +
+                            ", " + FLD_RFLD_FLDSEL + " = " + PrepareSQLNumber((FieldSelected == true) ? DAO.DB_TRUE : 0) +
                             ", " + FLD_RFLD_FLDORDR + " = " + FieldOrder +
                             ", " + FLD_RFLD_FLDALGN + " = " + FieldAlign +
-                            ", " + FLD_RFLD_FLDMUST + " = " + ((FieldMust == true) ? "-1" : "0") +
+                            ", " + FLD_RFLD_FLDMUST + " = " + PrepareSQLNumber((FieldMust == true) ? DAO.DB_TRUE : 0) +
                         " WHERE " + FLD_RFLD_RPID + " = " + ReportID +
                         " AND " + FLD_RFLD_TBNAME + " = '" + PrepareSQLString(TableName) + "'" +
                         " AND " + FLD_RFLD_FLDNAME + " = '" + PrepareSQLString(FieldName) + "'"; ;

@@ -185,7 +185,7 @@ namespace JalroLin.Data.DAO {
 					"'" + PrepareSQLString(ReportName) + "', " +
 					"'" + PrepareSQLString(ReportTitle) + "', " +
 					"'" + PrepareSQLString(Description) + "', " +
-					(IsSystem ? "-1" : "0") + ", " +
+					PrepareSQLNumber(IsSystem ? DAO.DB_TRUE : 0) + ", " +
 					ReportType + ", " + TabPageMask + ", " + TitleFontSize + ", " + HeadingFontSize + ", " +
 					ColumnFontSize + ", " + PresetDateType + ", " +
 					(BeginDate != null ? ("'" + PrepareSQLDate(BeginDate) + "', ") : "") +
@@ -201,7 +201,7 @@ namespace JalroLin.Data.DAO {
 			try {
 				strSQL = "UPDATE Reports SET Description = '" + PrepareSQLString(Description) + "', " +
 					"ReportTitle = '" + PrepareSQLString(ReportTitle) + "', " +
-					"IsSystem = " + (IsSystem ? "-1" : "0") + ", " +
+					"IsSystem = " + PrepareSQLNumber(IsSystem ? DAO.DB_TRUE : 0) + ", " +
 					"ReportType = " + ReportType + ", TabPageMask = " + TabPageMask + ", " +
 					"TitleFontSize = " + TitleFontSize + ", HeadingFontSize = " + HeadingFontSize + ", " +
 					"ColumnFontSize = " + ColumnFontSize + ", PresetDateType = " + PresetDateType + ", " +

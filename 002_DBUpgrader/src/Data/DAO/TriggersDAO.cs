@@ -104,7 +104,7 @@ namespace JalroLin.Data.DAO {
                                 (byte)CatalystType + ", " +
                                 Action + ", " +
                                 (byte)ActionType + ", " +
-                                ((Enabled == true) ? "-1" : "0") + " )";
+                                PrepareSQLNumber((Enabled == true) ? DAO.DB_TRUE : 0) + " )";
 
             }
             catch (Exception e)
