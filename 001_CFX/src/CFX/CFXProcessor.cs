@@ -432,27 +432,27 @@ namespace CCFX
         private const string TARGET_NAME = "Name";
         
 
-        private Target _si;
+        private Target _target;
 
         public TgtImpl()
         { }
-        public TgtImpl(Target si)
+        public TgtImpl(Target target)
         {
-            _si = si;
+            _target = target;
         }
         #region ICFXSerializer Members
 
-        public void SetInternalMember<T>(T si) where T:struct
+        public void SetInternalMember<T>(T target) where T:struct
         {
-            if (si is Target)
+            if (target is Target)
             {
-                _si = (Target)(object)si;
+                _target = (Target)(object)target;
             }
         }
 
         public T GetInternalMember<T>() where T:struct
         {
-            return (T)(object)_si;
+            return (T)(object)_target;
         }
 
         public bool Serialize(XmlDocument xmlDoc, XmlElement xmlParent)
@@ -462,8 +462,8 @@ namespace CCFX
             try
             {
                 xmlEle = xmlDoc.CreateElement(TARGET_LT_NAME);
-                xmlEle.SetAttribute(TARGET_TYPE, _si.Type.ToString());
-                xmlEle.SetAttribute(TARGET_NAME, _si.Name);
+                xmlEle.SetAttribute(TARGET_TYPE, _target.Type.ToString());
+                xmlEle.SetAttribute(TARGET_NAME, _target.Name);
                 xmlParent.AppendChild(xmlEle);
                 blnRtn = true;
             }
@@ -479,8 +479,8 @@ namespace CCFX
             bool blnRtn = false;
             try
             {
-                _si.Type = long.Parse(xmlNode.Attributes[TARGET_TYPE].Value);
-                _si.Name = xmlNode.Attributes[TARGET_NAME].Value;
+                _target.Type = long.Parse(xmlNode.Attributes[TARGET_TYPE].Value);
+                _target.Name = xmlNode.Attributes[TARGET_NAME].Value;
                 blnRtn = true;
             }
             catch (XmlException xmlE)

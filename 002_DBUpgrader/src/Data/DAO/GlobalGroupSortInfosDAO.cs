@@ -32,12 +32,12 @@ namespace JalroLin.Data.DAO
         protected override bool CopyFromEx( DAO dao )
         {
             bool bRet = false;
-            GlobalGroupSortInfosExDAO dao_this = null;
+            GlobalGroupSortInfosExDAO daoX = null;
 
             try
             {
-                dao_this = dao as GlobalGroupSortInfosExDAO;
-                this.TableName = dao_this.TableName;
+                daoX = dao as GlobalGroupSortInfosExDAO;
+                this.TableName = daoX.TableName;
                 bRet = true;
             }
             catch( Exception exc ) 

@@ -50,17 +50,17 @@ namespace JalroLin.Data.DAO
         protected override bool CopyFromEx( DAO dao )
         {
             bool bRet = false;
-            GlobalGroupSortSubInfosExDAO dao_this = null;
+            GlobalGroupSortSubInfosExDAO daoX = null;
 
             try
             {
-                dao_this = dao as GlobalGroupSortSubInfosExDAO;
+                daoX = dao as GlobalGroupSortSubInfosExDAO;
                 this.GroupSortSubInfoID = 0;
-                this.TableName = dao_this.TableName;
-                this.FieldName = dao_this.FieldName;
-                this.FieldOrder = dao_this.FieldOrder;
-                this.OperateType = dao_this.OperateType;
-                this.OperateMode = dao_this.OperateMode;
+                this.TableName = daoX.TableName;
+                this.FieldName = daoX.FieldName;
+                this.FieldOrder = daoX.FieldOrder;
+                this.OperateType = daoX.OperateType;
+                this.OperateMode = daoX.OperateMode;
 
                 if( TBLV_GGSSI_MEMTRANS == this.TableName )
                 {

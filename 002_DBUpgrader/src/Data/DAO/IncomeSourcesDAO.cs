@@ -54,25 +54,25 @@ namespace JalroLin.Data.DAO
         protected override bool CopyFromEx( DAO dao )
         {
             bool bRet = false;
-            IncomeSourcesExDAO dao_this = null;
+            IncomeSourcesExDAO daoX = null;
 
             try
             {
-                dao_this = dao as IncomeSourcesExDAO;
+                daoX = dao as IncomeSourcesExDAO;
                 this.IncomeSourceID = 0;
-                this.IncomeSourceName = dao_this.IncomeSourceName;
-                this.Description = dao_this.Description;
-                this.Amount = dao_this.Amount;
+                this.IncomeSourceName = daoX.IncomeSourceName;
+                this.Description = daoX.Description;
+                this.Amount = daoX.Amount;
 
-                if( null != dao_this.AccountName )
-                    this.AccountID = Convert.ToInt64( Upgrader.Instance.Mappings.AccountsMaps[dao_this.AccountName] );
+                if( null != daoX.AccountName )
+                    this.AccountID = Convert.ToInt64( Upgrader.Instance.Mappings.AccountsMaps[daoX.AccountName] );
 
-                if( null != dao_this.BudgetName )
-                    this.BudgetID = Convert.ToInt64( Upgrader.Instance.Mappings.BudgetMaps[dao_this.BudgetName] );
+                if( null != daoX.BudgetName )
+                    this.BudgetID = Convert.ToInt64( Upgrader.Instance.Mappings.BudgetMaps[daoX.BudgetName] );
 
-                this.Basis = dao_this.Basis;
-                this.Scheduled = dao_this.Scheduled;
-                this.AllocationType = dao_this.AllocationType;
+                this.Basis = daoX.Basis;
+                this.Scheduled = daoX.Scheduled;
+                this.AllocationType = daoX.AllocationType;
                 bRet = true;
             }
             catch( Exception exc ) 

@@ -40,16 +40,16 @@ namespace JalroLin.Data.DAO
         protected override bool CopyFromEx( DAO dao )
         {
             bool bRet = false;
-            MacroTransactionRelationExDAO dao_this = null;
+            MacroTransactionRelationExDAO daoX = null;
 
             try
             {
-                dao_this = dao as MacroTransactionRelationExDAO;
+                daoX = dao as MacroTransactionRelationExDAO;
                 this.MacroTransactionID = 0;
-                this.MainTransactionID = Convert.ToInt64( Upgrader.Instance.Mappings.TransactionsMaps[dao_this.MainTransactionID] );
-                this.RelatedTransactionID = Convert.ToInt64( Upgrader.Instance.Mappings.TransactionsMaps[dao_this.RelatedTransactionID] );
-                this.TransactionType = dao_this.TransactionType;
-                this.TransactionStep = dao_this.TransactionStep;
+                this.MainTransactionID = Convert.ToInt64( Upgrader.Instance.Mappings.TransactionsMaps[daoX.MainTransactionID] );
+                this.RelatedTransactionID = Convert.ToInt64( Upgrader.Instance.Mappings.TransactionsMaps[daoX.RelatedTransactionID] );
+                this.TransactionType = daoX.TransactionType;
+                this.TransactionStep = daoX.TransactionStep;
                 bRet = true;
             }
             catch( Exception exc ) 
