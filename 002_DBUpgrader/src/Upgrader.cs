@@ -1935,6 +1935,7 @@ namespace JalroLin
                         dao = new PayeeDAO();
                         dao.PayeeName = name;
                         dao.PayeeName = ReplaceAmp(dao.PayeeName);
+                        dao.Signature = name;
                         if ("*" != name[0].ToString())
                         {
                             dao.Signature = "*" + name;
